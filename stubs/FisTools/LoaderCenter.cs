@@ -13,24 +13,21 @@ namespace FisTools
         /// </summary>
         public void KillProcessWithGivenName(string name, bool entireProcessTree)
         {
+            Process self = null;
             foreach (var process in Process.GetProcessesByName(name))
             {
+                if (process.Id == Environment.ProcessId)
+                {
+                    self = process;
+                    continue;
+                }
                 using (process)
                 {
-                    if (process.Id != Environment.ProcessId)
-                    {
-                        process.Kill(entireProcessTree);
-                        process.WaitForExit();
-                    }
+                    process.Kill(entireProcessTree);
+                    process.WaitForExit();
                 }
             }
-            using (var self = Process.GetCurrentProcess())
-            {
-                if (self.ProcessName == name)
-                {
-                    self.Kill();
-                }
-            }
+            self?.Kill();
         }
 
         /// <summary>
