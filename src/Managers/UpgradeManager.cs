@@ -12,6 +12,7 @@ namespace welsavo.Upgrader.Managers
         private static UpgradeManager _instance;
         public event EventHandler<double> OnUpgradeProgressChanged;
         private double _lastProgress = 0;
+        private readonly ManualResetEventSlim _upgradeEnded = new ManualResetEventSlim();
 
         public static UpgradeManager Instance
         {
@@ -29,20 +30,31 @@ namespace welsavo.Upgrader.Managers
 
         public void RunFullUpgrade()
         {
-            // Timed fallback: progress reaches 0.98 after 30 seconds and 1.0 after 45, whatever
-            // the upgrade itself reports.
+            // Timed fallback: progress reaches 0.98 after 30 seconds and 1.0 after 45, or once the
+            // upgrade has ended if that takes longer; 1.0 is not reported twice.
             Task.Run(() =>
             {
                 Thread.Sleep(30 * 1000);
                 OnProgressChanged(0.98);
 
                 Thread.Sleep(15 * 1000);
-                OnProgressChanged(1.0);
+                _upgradeEnded.Wait();
+                if (_lastProgress < 1.0)
+                {
+                    OnProgressChanged(1.0);
+                }
             });
 
 
-            ToolManager.Instance.LoaderCenter.KillProcessWithGivenName("fis", true);
-            ToolManager.Instance.UpgradeCenter.ExecuteFullUpgrade(Logger.WriteLine, OnProgressChanged);
+            try
+            {
+                ToolManager.Instance.LoaderCenter.KillProcessWithGivenName("fis", true);
+                ToolManager.Instance.UpgradeCenter.ExecuteFullUpgrade(Logger.WriteLine, OnProgressChanged);
+            }
+            finally
+            {
+                _upgradeEnded.Set();
+            }
         }
 
         private void OnProgressChanged(double progress)

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Threading;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Avalonia.Threading;
@@ -47,6 +48,47 @@ namespace welsavo.Upgrader.Tests
             {
                 File.Delete(package);
                 Directory.Delete(released, true);
+            }
+        }
+
+        [Fact]
+        public void UpgradeLongerThanFallbackIsCompletedOnlyAfterAllFilesAreReleased()
+        {
+            string baseDir = AppDomain.CurrentDomain.BaseDirectory;
+            string last = Path.Combine(Directory.GetParent(baseDir).Parent.FullName, "upgrade-slow.txt");
+            string package = Path.Combine(baseDir, "upgrade.zip");
+            using (var zip = ZipFile.Open(package, ZipArchiveMode.Create))
+            {
+                zip.CreateEntry("upgrade-slow-dir/");
+                zip.CreateEntry("upgrade-slow.txt");
+            }
+            try
+            {
+                // A fresh manager, as the program has one per run; holding the first progress
+                // report keeps the upgrade running past the 45-second fallback.
+                var manager = (UpgradeManager)Activator.CreateInstance(typeof(UpgradeManager), true);
+                bool? releasedAtCompletion = null;
+                manager.OnUpgradeProgressChanged += (sender, progress) =>
+                {
+                    if (progress == 0.5)
+                    {
+                        Thread.Sleep(47 * 1000);
+                    }
+                    if (progress >= 1.0 && releasedAtCompletion == null)
+                    {
+                        releasedAtCompletion = File.Exists(last);
+                    }
+                };
+
+                manager.RunFullUpgrade();
+
+                Assert.True(releasedAtCompletion);
+            }
+            finally
+            {
+                File.Delete(package);
+                File.Delete(last);
+                Directory.Delete(Path.Combine(Path.GetDirectoryName(last), "upgrade-slow-dir"));
             }
         }
     }
