@@ -9,12 +9,17 @@ namespace welsavo.Upgrader.Helpers
         {
             // The first write creates the file with a header line. Later entries begin with CRLF,
             // so each sits on its own line.
-            if (!File.Exists(logFile))
+            // Threads write one at a time.
+            lock (locker)
             {
-                File.WriteAllText(logFile, DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + " Fist time to create file");
+                if (!File.Exists(logFile))
+                {
+                    File.WriteAllText(logFile, DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + " Fist time to create file");
+                }
+                File.AppendAllText(logFile, "\r\n" + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + " " + logText);
             }
-            File.AppendAllText(logFile, "\r\n" + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + " " + logText);
         }
+        private static readonly object locker = new object();
         private static string dir = AppDomain.CurrentDomain.BaseDirectory;
         /// <summary>
         /// The log sits beside the executable, with local-time stamps.
