@@ -60,7 +60,7 @@ namespace welsavo.Upgrader.Helpers
                     return val;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return key;
             }
@@ -77,10 +77,10 @@ namespace welsavo.Upgrader.Helpers
                         // The first entry's Content is the dictionary key, so each file must begin
                         // with an entry whose Content is its language code. If two files share a
                         // code, the first one loaded wins.
-                        var k = result[0].Content;
-                        if (!languageDic.ContainsKey(k))
+                        var languageCode = result[0].Content;
+                        if (!languageDic.ContainsKey(languageCode))
                         {
-                            languageDic.Add(k, result);
+                            languageDic.Add(languageCode, result);
                         }
                     }
                 }
