@@ -50,11 +50,11 @@ public partial class MainWindow : Window
     /// <summary>
     /// 升级进度修改
     /// </summary>
-    private void OnUpdateProgressChanged(object? sender, double e)
+    private void OnUpdateProgressChanged(object sender, double e)
     {
         // Progress events come from the upgrade running on a thread-pool task, so control updates
         // are posted to the UI thread.
-        Dispatcher.UIThread.InvokeAsync(new Action(() =>
+        Dispatcher.UIThread.InvokeAsync(() =>
         {
             // e is a fraction from 0 to 1, scaled to the bar's 0–100 range; 0.35 shows as 35.
             _progressBar.Value = e * 100;
@@ -63,6 +63,6 @@ public partial class MainWindow : Window
             {
                 _statusText.Text = TranslationHelper.Translate("UpdateFinished");
             }
-        }), DispatcherPriority.Normal);
+        }, DispatcherPriority.Normal);
     }
 }
