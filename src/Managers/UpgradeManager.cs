@@ -101,13 +101,11 @@ namespace welsavo.Upgrader.Managers
                         // either way.
                         ToolManager.Instance.LoaderCenter.KillProcessWithGivenName("fis.Upgrader", true);
                     }
-                    return;
                 });
             }
             else
             {
                 Logger.WriteLine($"Current progress is {progress} ");
-                return;
             }
         }
     }
