@@ -30,7 +30,7 @@ class Program
         else
         {
             // Trim drops a trailing newline so the code can match the dictionary key exactly.
-            TranslationHelper.CurrentLanguageCode = File.ReadAllText(path, Encoding.UTF8)?.Trim();
+            TranslationHelper.CurrentLanguageCode = File.ReadAllText(path, Encoding.UTF8).Trim();
         }
         // The upgrade starts before the window exists. Progress raised before MainWindow
         // subscribes reaches no handler.
